@@ -1,0 +1,100 @@
+using PrimeTween;
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Shows up to three numbered thought labels whose text is rescrambled on its own random timer,
+/// plus the player's spoken line and the NPC speech box.
+/// </summary>
+public class UI_Dialogue : MonoBehaviour
+{
+    [SerializeField] private List<ThoughtBubbleUI> thoughtLabels;
+
+    [SerializeField] private TextMeshProUGUI playerSpeach;
+    [SerializeField] private UI_NPCspeach npcSpeach;
+
+    [SerializeField] private Vector2 minTimerThoughtLabelUpdate;
+
+    private float purity;
+    private Tween purityAnimation;
+    private Coroutine[] labelUpdaters;
+
+    private void UpdateLabelText(int thoughtIndex)
+    {
+        var thoughtLabel = thoughtLabels[thoughtIndex];
+
+        // An empty slot clears the label instead of showing a bare "[n] " prefix.
+        if (thoughtLabel.pureText.Length == 0)
+        {
+            thoughtLabel.label.text = "";
+            return;
+        }
+
+            // Labels are numbered from 1, so slot 0 reads "[1] ", followed by the text scrambled
+            // according to the current purity.
+            thoughtLabel.label.text = "[" + (thoughtIndex + 1).ToString() + "] "
+                + TextGlitchUtility.BuildPartiallyRandomText(thoughtLabel.pureText, purity);
+    }
+
+    /// <summary>
+    /// Subscribes to the thought manager and the current encounter at Awake, so both must already
+    /// exist on GameManager.Instance when this component wakes.
+    /// </summary>
+    private void Awake()
+    {
+        var thM = GameManager.Instance.ThoughtManager;
+        thM.OnThoughtAdded += UpdateThoughtLabel;
+        thM.OnThoughtRemoved += UpdateThoughtLabel;
+        thM.OnThoughtActivated += PlayerSayThought;
+        thM.OnClarityChanged += UpdatePurity;
+
+        GameManager.Instance.EncountersManager.GetCurrentEncounter().OnActorSpeak += npcSpeach.ShowText;
+
+        UpdatePurity(thM.Clarity);
+
+        // One updater per slot; this assumes thoughtLabels holds at least three entries.
+        labelUpdaters = new Coroutine[3];
+        labelUpdaters[0] = StartCoroutine(LabelUpdaterRoutine(0));
+        labelUpdaters[1] = StartCoroutine(LabelUpdaterRoutine(1));
+        labelUpdaters[2] = StartCoroutine(LabelUpdaterRoutine(2));
+    }
+
+    public void UpdateThoughtLabel(ThoughtManager.ThoughtEventArgs args)
+    {
+        thoughtLabels[args.OrderNumber].pureText = args.Data.GetShortText();
+        UpdateLabelText(args.OrderNumber);
+    }
+
+    public void PlayerSayThought(ThoughtManager.ThoughtEventArgs args)
+    {
+        playerSpeach.text = args.Data.GetText();
+    }
+
+    public void UpdatePurity(float newPurity)
+    {
+        float animationSpeed = 10f;
+        // While a tween is running, new clarity values are ignored rather than retargeting it.
+        if (purityAnimation.isAlive) return;
+
+        // Eases purity to the new value over 10 seconds; labels pick it up on their next refresh.
+        purityAnimation = Tween.Custom(purity, newPurity, animationSpeed, newVal =>
+        {
+            purity = newVal;
+        });
+    }
+
+    private IEnumerator LabelUpdaterRoutine(int id)
+    {
+        while (true)
+        {
+            // The x and y of the vector are the min and max seconds between rescrambles of this
+            // slot.
+            float timer = Random.Range(minTimerThoughtLabelUpdate.x, minTimerThoughtLabelUpdate.y);
+            yield return new WaitForSeconds(timer);
+
+            UpdateLabelText(id);
+        }
+    }
+}

@@ -54,7 +54,7 @@ public class DialogueRunner
                     UnityEngine.Debug.Log(deviation);
                     continue;
                 case DialogueNode dialogue:
-                    ActorsMessage msg = new(dialogue.speach, 1);
+                    ActorsMessage msg = new(dialogue.speach, dialogue.writeTime);
                     OnMessage?.Invoke(msg);
                     UnityEngine.Debug.Log(dialogue.autoskipTimer);
                     // A positive autoskip timer schedules the "Next" node, but answer thoughts are

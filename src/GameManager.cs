@@ -42,6 +42,7 @@ public class GameManager : MonoBehaviour
         player = FindAnyObjectByType<PlayerController>();
         
         SetCursorLock();
+        gameSettings.Load();
         
         menuAction = inputActions.FindAction("ToggleMenu");
         // The handler stays attached for the object's whole lifetime.

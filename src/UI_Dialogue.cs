@@ -26,7 +26,7 @@ public class UI_Dialogue : MonoBehaviour
         var thoughtLabel = thoughtLabels[thoughtIndex];
 
         // An empty slot clears the label instead of showing a bare "[n] " prefix.
-        if (thoughtLabel.pureText.Length == 0)
+        if (string.IsNullOrEmpty(thoughtLabel.pureText))
         {
             thoughtLabel.label.text = "";
             return;

@@ -18,6 +18,7 @@ public class UI_GameSettings : MonoBehaviour
     public void SetCameraSensitivity(float value)
     {
         GameManager.Instance.GameSettings.cameraSensitivity = value;
+        GameManager.Instance.GameSettings.Save();
     }
     public void QuitGame()
     {

@@ -160,7 +160,7 @@ public class Program
         Pass(0.5f);
     }
 
-    public void Pass(float seconds)
+    public static void Pass(float seconds)
     {
         for (int frame = 0; frame < MathF.Round(seconds / FrameTime); frame++) Host.Step(FrameTime);
     }

@@ -9,13 +9,6 @@ using Xunit;
 /// </summary>
 public class JobTests : SceneTest
 {
-    private static readonly SO_PatientDatabase database = Resources.Load<SO_PatientDatabase>("SO_PatientDatabase");
-
-    private static string Line(int node)
-    {
-        return ((DialogueNode)database.Get(PATIENT_ID.Anna).graphs[0].nodes[node]).speach;
-    }
-
     [Fact]
     public void StartBringsUpTheSceneAndTheFirstAppointment()
     {

@@ -9,14 +9,7 @@ using Xunit;
 public class RuleTests : SceneTest
 {
     private static readonly SO_Thoughts thoughts = Resources.Load<SO_Thoughts>("SO_Thoughts");
-    private static readonly PatientDefinition anna =
-        Resources.Load<SO_PatientDatabase>("SO_PatientDatabase").Get(PATIENT_ID.Anna);
     private readonly List<DialogueRunner.ActorsMessage> messages = new();
-
-    private static string Line(int node)
-    {
-        return ((DialogueNode)anna.graphs[0].nodes[node]).speach;
-    }
 
     private DialogueRunner StartDialogue(float stress)
     {
@@ -31,7 +24,6 @@ public class RuleTests : SceneTest
     private static void Answer(DialogueRunner runner, string thoughtId)
     {
         runner.PlayerAnswered(new ThoughtManager.ThoughtEventArgs(thoughts.GetThoughtDataById(thoughtId), 0));
-        Program.Pass(1.6f);
     }
 
     [Fact]
@@ -54,7 +46,7 @@ public class RuleTests : SceneTest
         {
             messages.Clear();
             var runner = StartDialogue(0);
-            runner.PlayerAnswered(new ThoughtManager.ThoughtEventArgs(thoughts.GetThoughtDataById(thoughtId), 0));
+            Answer(runner, thoughtId);
             Program.Pass(1.4f);
             Assert.Single(messages);
             Program.Pass(0.2f);
@@ -69,12 +61,15 @@ public class RuleTests : SceneTest
         new Program();
         var runner = StartDialogue(0);
         Answer(runner, "greeting_day");
+        Program.Pass(1.6f);
         Answer(runner, "continue_listen");
-        Program.Pass(4f);
+        Program.Pass(5.6f);
         Assert.Equal(new[] { Line(4), Line(6), Line(7) }, messages.Select(m => m.text));
 
         Answer(runner, "special_calm");
+        Program.Pass(1.6f);
         Answer(runner, "goodbye_take_care");
+        Program.Pass(1.6f);
         Assert.Equal(3, messages.Count);
     }
 

@@ -10,6 +10,14 @@ using Xunit;
 /// </summary>
 public abstract class SceneTest
 {
+    protected static readonly PatientDefinition anna =
+        Resources.Load<SO_PatientDatabase>("SO_PatientDatabase").Get(PATIENT_ID.Anna);
+
+    protected static string Line(int node)
+    {
+        return ((DialogueNode)anna.graphs[0].nodes[node]).speach;
+    }
+
     protected SceneTest()
     {
         Host.Unload();

@@ -61,9 +61,11 @@ public class Timer
 
     public void StartTimer()
     {
-        // Restarting stops the running routine first so two countdowns never run together.
+        // Restarting stops the running routine first so two countdowns never run together, and
+        // clears a pause so the new countdown runs.
         if (timerCoroutine != null) parent.StopCoroutine(timerCoroutine);
         timeRemaining = duration;
+        isPaused = false;
         timerCoroutine = parent.StartCoroutine(TimerRoutine());
         // The start event fires after the coroutine has begun.
         onTimerStart?.Invoke();

@@ -155,6 +155,11 @@ public class JobTests : SceneTest
         Assert.Equal(1f, timer.timeRemaining);
         Program.Pass(1.1f);
         Assert.Equal(2, ends);
+
+        component.PauseTimer();
+        component.StartTimer();
+        Program.Pass(1.1f);
+        Assert.Equal(3, ends);
     }
 
     [Fact]

@@ -122,14 +122,13 @@ public class DialogueRunner
         // A thought that matches nothing leaves the dialogue where it was.
         if (success)
         {
-            DelayedProcessNode();
+            DelayedProcessNode(nextNode: currentNode);
         }
         
     }
 
     /// <summary>
-    /// With no nextNode the callback resumes from currentNode, which PlayerAnswered has already
-    /// moved forward.
+    /// The callback goes on from nextNode; a null one, an unconnected port, ends the walk.
     /// </summary>
     private void DelayedProcessNode(float delay = 1.5f, BaseNode nextNode = null)
     {
@@ -141,10 +140,7 @@ public class DialogueRunner
         waitBeforeNextSpeach.OnTimerEnd.AddListener(() =>
         {
             UnityEngine.Debug.Log(nextNode == null);
-            if (nextNode != null)
-            {
-                currentNode = nextNode;
-            }
+            currentNode = nextNode;
             
             ProcessCurrentNode();
         });

@@ -11,11 +11,11 @@ public class RuleTests : SceneTest
     private static readonly SO_Thoughts thoughts = Resources.Load<SO_Thoughts>("SO_Thoughts");
     private readonly List<DialogueRunner.ActorsMessage> messages = new();
 
-    private DialogueRunner StartDialogue(float stress)
+    private DialogueRunner StartDialogue(float stress, DialogueGraph graph = null)
     {
         var health = new HealthSystem();
         health[MENTAL_STAT.Stress] = stress;
-        var runner = new DialogueRunner(anna.graphs[0], health);
+        var runner = new DialogueRunner(graph ?? anna.graphs[0], health);
         runner.OnMessage += messages.Add;
         runner.StartDialogue();
         return runner;
@@ -56,7 +56,7 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
-    public void AnswerStopsAPendingAutoskipAndAnUnconnectedOneEndsTheWalk()
+    public void AnswerStopsAPendingAutoskipAndAnUnconnectedAnswerOrAutoskipEndsTheWalk()
     {
         new Program();
         var runner = StartDialogue(0);
@@ -71,6 +71,13 @@ public class RuleTests : SceneTest
         Answer(runner, "goodbye_take_care");
         Program.Pass(1.6f);
         Assert.Equal(3, messages.Count);
+
+        var graph = Resources.Load<SO_PatientDatabase>("SO_PatientDatabase").Get(PATIENT_ID.Anna).graphs[0];
+        ((DialogueNode)graph.nodes[4]).autoskipTimer = 1;
+        messages.Clear();
+        StartDialogue(0, graph);
+        Program.Pass(2.5f);
+        Assert.Equal(new[] { Line(4) }, messages.Select(m => m.text));
     }
 
     [Fact]

@@ -75,10 +75,11 @@ public class UI_Dialogue : MonoBehaviour
     public void UpdatePurity(float newPurity)
     {
         float animationSpeed = 10f;
-        // While a tween is running, new clarity values are ignored rather than retargeting it.
-        if (purityAnimation.isAlive) return;
+        // A running tween is stopped, so the newest clarity is the one that purity eases to.
+        if (purityAnimation.isAlive) purityAnimation.Stop();
 
-        // Eases purity to the new value over 10 seconds; labels pick it up on their next refresh.
+        // Eases purity from where it is to the new value over 10 seconds; labels pick it up on
+        // their next refresh.
         purityAnimation = Tween.Custom(purity, newPurity, animationSpeed, newVal =>
         {
             purity = newVal;

@@ -16,6 +16,11 @@ namespace PrimeTween
 
         public bool isAlive => routine != null && !routine.done;
 
+        public void Stop()
+        {
+            routine.done = true;
+        }
+
         public static Tween Custom(float startValue, float endValue, float duration, Action<float> onValueChange)
         {
             return Run(duration, t => onValueChange(startValue + (endValue - startValue) * t));

@@ -48,15 +48,17 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void TimerThoughtFillsAnEmptySlotAndFades()
+    public void TimerThoughtFillsAnEmptySlotAndFadesAndLabelsFollowTheNewestClarity()
     {
         var game = new Program();
         Assert.Equal("", game.thoughtLabels[2].text ?? "");
+        game.thoughtManager.Clarity = 1;
 
         game.Run("wait 8");
         Assert.StartsWith("[3] ", game.thoughtLabels[2].text);
         game.Run("wait 2.5");
         Assert.Equal("", game.thoughtLabels[2].text);
+        Assert.Equal("[2] Расспросить", game.thoughtLabels[1].text);
     }
 
     [Fact]

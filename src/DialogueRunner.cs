@@ -100,21 +100,21 @@ public class DialogueRunner
         var success = false;
         if (currentNode is DialogueNode node)
         {
-            foreach (var dialogueNode in node.answerTypes)
+            foreach (var answerType in node.answerTypes)
             {
-                if (dialogueNode == args.Data.GetThoughtType())
+                if (answerType == args.Data.GetThoughtType())
                 {
                     success = true;
-                    currentNode = node.GetNextNode(dialogueNode);
+                    currentNode = node.GetNextNode(answerType);
                 }
             }
             
-            foreach (var dialogueNode in node.answerIDs)
+            foreach (var answerID in node.answerIDs)
             {
-                if (dialogueNode == args.Data.ID)
+                if (answerID == args.Data.ID)
                 {
                     success = true;
-                    currentNode = node.GetNextNode(dialogueNode);
+                    currentNode = node.GetNextNode(answerID);
                 }
             }
         }

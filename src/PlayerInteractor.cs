@@ -23,9 +23,9 @@ public class PlayerInteractor : MonoBehaviour
         // Starts at the camera, so colliders already touching that point are not hit by the sphere
         // cast.
         if (!Physics.SphereCast(cameraTransform.position, radius, cameraTransform.forward, out var hit, distance)) return;
-        if (hit.transform.TryGetComponent(out Interactable intt))
+        if (hit.transform.TryGetComponent(out Interactable interactable))
         {
-            Interaction(intt);
+            Interaction(interactable);
         }
     }
 

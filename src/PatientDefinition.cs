@@ -26,11 +26,11 @@ public class PatientDefinition
     /// </summary>
     public HealthSystem GetInitHealth()
     {
-        HealthSystem initHealth = new HealthSystem();
-        foreach (var (stat, vec) in this.initHealth)
+        HealthSystem health = new HealthSystem();
+        foreach (var (stat, vec) in initHealth)
         {
-            initHealth.Add(stat, Random.Range(vec.x, vec.y));
+            health.Add(stat, Random.Range(vec.x, vec.y));
         }
-        return initHealth;
+        return health;
     }
 }

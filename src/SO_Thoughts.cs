@@ -57,14 +57,13 @@ public class SO_Thoughts : ScriptableObject
 
         // The set holds references, so each entry is counted once and every match of the type is
         // equally likely.
-        HashSet<ThoughtData> hash = new HashSet<ThoughtData>();
+        HashSet<ThoughtData> matches = new HashSet<ThoughtData>();
         foreach (var (key, value) in playerLine)
         {
-            var data = value;
-            if (data.type == t_type) hash.Add(data);
+            if (value.type == t_type) matches.Add(value);
         }
 
-        int index = UnityEngine.Random.Range(0, hash.Count);
-        return hash.ElementAt(index);
+        int index = UnityEngine.Random.Range(0, matches.Count);
+        return matches.ElementAt(index);
     }
 }

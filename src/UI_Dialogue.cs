@@ -44,15 +44,15 @@ public class UI_Dialogue : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        var thM = GameManager.Instance.ThoughtManager;
-        thM.OnThoughtAdded += UpdateThoughtLabel;
-        thM.OnThoughtRemoved += UpdateThoughtLabel;
-        thM.OnThoughtActivated += PlayerSayThought;
-        thM.OnClarityChanged += UpdatePurity;
+        var thoughtManager = GameManager.Instance.ThoughtManager;
+        thoughtManager.OnThoughtAdded += UpdateThoughtLabel;
+        thoughtManager.OnThoughtRemoved += UpdateThoughtLabel;
+        thoughtManager.OnThoughtActivated += PlayerSayThought;
+        thoughtManager.OnClarityChanged += UpdatePurity;
 
         GameManager.Instance.EncountersManager.GetCurrentEncounter().OnActorSpeak += npcSpeach.ShowText;
 
-        UpdatePurity(thM.Clarity);
+        UpdatePurity(thoughtManager.Clarity);
 
         // One updater per slot; this assumes thoughtLabels holds at least three entries.
         labelUpdaters = new Coroutine[3];
@@ -74,13 +74,13 @@ public class UI_Dialogue : MonoBehaviour
 
     public void UpdatePurity(float newPurity)
     {
-        float animationSpeed = 10f;
+        float animationDuration = 10f;
         // A running tween is stopped, so the newest clarity is the one that purity eases to.
         if (purityAnimation.isAlive) purityAnimation.Stop();
 
         // Eases purity from where it is to the new value over 10 seconds; labels pick it up on
         // their next refresh.
-        purityAnimation = Tween.Custom(purity, newPurity, animationSpeed, newVal =>
+        purityAnimation = Tween.Custom(purity, newPurity, animationDuration, newVal =>
         {
             purity = newVal;
         });

@@ -5,15 +5,11 @@ using UnityEngine;
 [Serializable]
 public class String_String_Dictionary : SerializableDictionary.SerializableDictionary<string, string> { }
 
-/// <summary>
-/// The type parameters are named PATIENT_ID and PatientDefinition, so inside this class those names
-/// refer to the generic parameters, not to the types that share those names.
-/// </summary>
 [Serializable]
-public class PatientID_Definition_Dictionary<PATIENT_ID, PatientDefinition> : SerializableDictionary.SerializableDictionary<PATIENT_ID, PatientDefinition> { }
+public class PatientID_Definition_Dictionary<TKey, TValue> : SerializableDictionary.SerializableDictionary<TKey, TValue> { }
 
 [Serializable]
-public class PatientID_Patient_Dictionary<PATIENT_ID, Patient> : SerializableDictionary.SerializableDictionary<PATIENT_ID, Patient> { }
+public class PatientID_Patient_Dictionary<TKey, TValue> : SerializableDictionary.SerializableDictionary<TKey, TValue> { }
 
 /// <summary>
 /// Wraps the list value in a Storage type so a list can serve as a serialized dictionary value.
